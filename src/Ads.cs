@@ -74,6 +74,14 @@ public class Ads : MonoBehaviour {
 		interstitial.LoadAd(request);
 	}
 
+	public void RequestVideoAd(){
+		VideoInterstitial = new InterstitialAd(InterstitialAdID);
+		VideoInterstitial.OnAdLoaded += HandleOnAdLoaded;
+		VideoInterstitial.OnAdOpening += HandleOnAdOpening;
+		VideoInterstitial.OnAdClosed += HandleOnAdClose;
+		VideoInterstitial.LoadAd(new AdRequest.Builder().Build());
+	}
+
 	public void showInterstitial(){
 		if(interstitial.IsLoaded()){
 			interstitial.Show();

@@ -13,10 +13,8 @@ public class CameraTestRotation: MonoBehaviour
 	{
 		Quaternion rotation = new Quaternion (this.gameObject.transform.rotation.x, this.gameObject.transform.rotation.y
 			, this.gameObject.transform.rotation.z, this.gameObject.transform.rotation.w);
-		Vector3 degrees = rotation.eulerAngles;
 		// Adds 5 degrees per second around x, so one full turn takes 72 seconds.
-		degrees.x += 5.0f * Time.deltaTime;
-		rotation.eulerAngles = degrees;
+		rotation *= Quaternion.AngleAxis (5.0f * Time.deltaTime, Vector3.right);
 		this.gameObject.transform.rotation = rotation;
 	}
 }

@@ -91,7 +91,7 @@ public class GamePlayManager : MonoBehaviour {
 					}
 				for(int i=0; i<trackeddistanceTravelled.Length ; i++){
 					RepArr[i] = System.Array.IndexOf(trackeddistanceTravelled,Mathf.Max(trackeddistanceTravelled));
-					trackeddistanceTravelled[RepArr[i]] = 0;
+					trackeddistanceTravelled[RepArr[i]] = -1;
 					assignPosition(RepArr[i],i);
 				}
 			}
@@ -195,7 +195,7 @@ public class GamePlayManager : MonoBehaviour {
 		isGamePlay = false;
 		gameOverScreen.SetActive(true);
 			playerIconImage.sprite = playerIconSprites[PlayerPrefs.GetInt("playerIconID",0)];
-			playerNameText.text = PlayerPrefs.GetString("PlayerName","You");
+			playerNameText.text = PlayerPrefs.GetString("playerName","You");
 			playerPositionImage.sprite = positionSprites[playerFinalPosition];
 			AIPlayerIconImages[playerFinalPosition].sprite = playerIconSprites[PlayerPrefs.GetInt("playerIconID",0)];
 			int cash = PlayerPrefs.GetInt("cash",300);
