@@ -30,7 +30,7 @@ public static class Host {
 		if (words.Length == 0) return;
 		try {
 			command (words, line);
-		} catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) {
+		} catch (Exception e) {
 			Console.WriteLine ("Cannot run \"" + line.Trim () + "\": " + e.Message);
 		}
 		Engine.frame ();

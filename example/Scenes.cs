@@ -117,6 +117,15 @@ public static class Scenes {
 		add<SoundManager> ("SoundManager");
 	}
 
+	static GameObject raceCar (string name, string tag) {
+		GameObject car = make (name);
+		car.tag = tag;
+		car.AddComponent<Rigidbody> ().mass = 1000;
+		car.AddComponent<Collider> ();
+		car.AddComponent<RCCCarControllerV2> ();
+		return car;
+	}
+
 	static readonly string[] names = { "Alex", "Sam", "Max", "Kim", "Lee", "Ray" };
 
 	// Tracks 0-8 share one layout: a grid of five (the player's last), ten waypoints along z, the finish line past them.
@@ -138,11 +147,7 @@ public static class Scenes {
 		game.goText = make ("goText");
 		game.carsPrefabs = new GameObject[6];
 		for (int i = 0; i < 6; i++) {
-			GameObject car = make ("carsPrefabs" + i);
-			car.tag = "Player";
-			car.AddComponent<Rigidbody> ().mass = 1000;
-			car.AddComponent<Collider> ();
-			car.AddComponent<RCCCarControllerV2> ();
+			GameObject car = raceCar ("carsPrefabs" + i, "Player");
 			upgrades (car, i);
 			car.AddComponent<playerSetupControlls> ();
 			car.AddComponent<CarCrashAnim> ();
@@ -150,11 +155,7 @@ public static class Scenes {
 		}
 		game.AICarsPrefabs = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject car = make ("AICarsPrefabs" + i);
-			car.tag = "AIPlayer";
-			car.AddComponent<Rigidbody> ().mass = 1000;
-			car.AddComponent<Collider> ();
-			car.AddComponent<RCCCarControllerV2> ();
+			GameObject car = raceCar ("AICarsPrefabs" + i, "AIPlayer");
 			car.AddComponent<AIControll> ();
 			game.AICarsPrefabs[i] = Engine.prefab (car);
 		}

@@ -14,11 +14,15 @@ public abstract class Game {
 	protected readonly StringWriter printed = new StringWriter ();
 
 	protected Game () {
+		clean ();
+		Console.SetOut (printed);
+	}
+
+	protected static void clean () {
 		Engine.reset ();
 		UnityEngine.Random.InitState (7);
 		playerSetupControlls.NitroBoostAvailable = 0;
 		RCCCarCameraConfig.isNitroActive = false;
-		Console.SetOut (printed);
 	}
 
 	protected static void run (params string[] commands) { foreach (string command in commands) Host.run (command); }
