@@ -55,7 +55,7 @@ public static class Host {
 			break;
 		case "show":
 			if (words.Length == 1) {
-				foreach (Text text in Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.GetComponents<Text> ())) Console.WriteLine (text.name + ": " + text.text);
+				foreach (Text text in Engine.active<Text> ()) Console.WriteLine (text.name + ": " + text.text);
 			} else {
 				show (find (words[1]));
 			}
@@ -67,7 +67,7 @@ public static class Host {
 	}
 
 	/// <summary>An object by its name, else by its tag.</summary>
-	static GameObject find (string name) {
+	public static GameObject find (string name) {
 		return Engine.objects.FirstOrDefault (g => g.name == name) ?? Engine.objects.FirstOrDefault (g => g.tag == name) ?? throw new ArgumentException ("no object " + name);
 	}
 

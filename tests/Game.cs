@@ -27,7 +27,7 @@ public abstract class Game {
 
 	protected static void run (params string[] commands) { foreach (string command in commands) Host.run (command); }
 
-	protected static GameObject find (string name) { return Engine.objects.First (g => g.name == name || g.tag == name); }
+	protected static GameObject find (string name) { return Host.find (name); }
 	protected static string text (string name) { return find (name).GetComponent<Text> ().text; }
 	protected static T part<T> (string name) { return find (name).GetComponent<T> (); }
 	protected static float z (string name) { return find (name).transform.position.z; }

@@ -45,7 +45,7 @@ namespace UnityEngine {
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
 			hitInfo = new RaycastHit { distance = float.MaxValue };
 			Vector3 dir = direction / direction.magnitude;
-			foreach (Collider box in Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.GetComponents<Collider> ())) {
+			foreach (Collider box in Engine.active<Collider> ()) {
 				Quaternion inverse = Quaternion.Inverse (box.transform.rotation);
 				Vector3 o = inverse * (origin - box.transform.position), d = inverse * dir, size = box.transform.lossyScale;
 				float[] from = { o.x, o.y, o.z }, along = { d.x, d.y, d.z }, half = { size.x / 2, size.y / 2, size.z / 2 };

@@ -36,7 +36,7 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad (Object o) { ((GameObject) o).kept = true; }
 
 		public static T FindObjectOfType<T> () where T : Object {
-			return Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<T> ()).FirstOrDefault ();
+			return Engine.active<T> ().FirstOrDefault ();
 		}
 	}
 
