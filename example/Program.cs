@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
 /// <summary>
@@ -52,6 +53,9 @@ public static class Host {
 			break;
 		case "enter":
 			find (words[1]).SendMessage ("OnTriggerEnter", collider (words[2]));
+			break;
+		case "skip":
+			Advertisement.nextResult = ShowResult.Skipped;
 			break;
 		case "show":
 			if (words.Length == 1) {

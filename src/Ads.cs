@@ -117,7 +117,6 @@ public class Ads : MonoBehaviour {
 				resultCallback = HandleShowResult
 			};
 			Advertisement.Show("video", options);
-			_mainMenu.RewardPlayer();
 		}
 	}
 
@@ -127,7 +126,6 @@ public class Ads : MonoBehaviour {
 				resultCallback = HandleShowResult
 			};
 			Advertisement.Show("rewardedVideo", options);
-			_mainMenu.RewardPlayer();
 		}
 	}
 
@@ -135,7 +133,7 @@ public class Ads : MonoBehaviour {
 		switch(result){
 		case ShowResult.Finished:
 			Debug.Log("The ad was successfully shown.");
-			
+			_mainMenu.RewardPlayer();
 			break;
 		case ShowResult.Skipped:
 			Debug.Log("The ad was skipped before reaching the end.");

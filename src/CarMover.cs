@@ -31,7 +31,7 @@ public class CarMover : MonoBehaviour {
 		for(int i=0; i<4; i++){
 			iTween.RotateTo(car.transform.GetChild(1).transform.GetChild(i).gameObject,iTween.Hash("x",2000f,"time",2,"easetype",iTween.EaseType.linear,"looptype",iTween.LoopType.loop));
 		}
-		iTween.MoveTo(car,iTween.Hash("z",20,"time",3,"easetype",iTween.EaseType.easeInOutQuart,"looptype",iTween.LoopType.none,"oncomplete","disableCar"));
+		iTween.MoveTo(car,iTween.Hash("z",20,"time",3,"easetype",iTween.EaseType.easeInOutQuart,"looptype",iTween.LoopType.none,"oncomplete","disableCar","oncompletetarget",gameObject,"oncompleteparams",car));
 	}
 
 	public void nextCar(bool isNext){
@@ -54,8 +54,8 @@ public class CarMover : MonoBehaviour {
 		}
 	}
 
-	public void disableCar(){
-		this.gameObject.SetActive(false);
+	public void disableCar(GameObject car){
+		car.SetActive(false);
 		isNextEnable = true;
 	}
 	// Update is called once per frame

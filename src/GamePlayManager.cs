@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using System.Collections.Generic;
 
 public class GamePlayManager : MonoBehaviour {
 	public Camera MainCamera;
@@ -55,7 +56,7 @@ public class GamePlayManager : MonoBehaviour {
 	[HideInInspector]
 	public int playerFinalPosition;
 	CarUpgradeData _CUD;
-	Vector3 InstPos ;
+	Queue<Vector3> InstPos = new Queue<Vector3> ();
 	// Use this for initialization
 	void Start () {
 		GameOverTimes = new float[5];
@@ -180,12 +181,12 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void regenerateNitro(Vector3 position){
-		InstPos = position;
+		InstPos.Enqueue(position);
 		Invoke("instantiateNitro",3.0f);
 	}
 
 	public void instantiateNitro(){
-		Instantiate(nitroPrefab,InstPos,nitroPrefab.transform.rotation);
+		Instantiate(nitroPrefab,InstPos.Dequeue(),nitroPrefab.transform.rotation);
 	}
 	public void GameOver(){
 		if(isGamePlay){

@@ -73,7 +73,6 @@ public class MainMenus : MonoBehaviour
 
     GameObject currentCar;
     int carIndex;
-    GameObject previousCar;
     int[] carColors;
     int[,,] carsUpdateLevels = new int[6,4,3]; // [carIndex, Update Type, Update Levels]
 
@@ -385,14 +384,12 @@ public class MainMenus : MonoBehaviour
 
     public void moveOutCar (GameObject car, GameObject currentCar)
     {
-        // Only the most recent outgoing car is remembered, and disableCar hides that one when its
-        // tween completes.
-        previousCar = car;
+        // The outgoing car is handed to disableCar, which hides it when its tween completes.
         for (int i = 0; i < 4; i++)
         {
             iTween.RotateTo(car.transform.GetChild(1).transform.GetChild(i).gameObject, iTween.Hash("x", 2000f, "time", 2, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.loop));
         }
-        iTween.MoveTo(car, iTween.Hash("z", 20, "time", 3, "easetype", iTween.EaseType.easeInOutQuart, "looptype", iTween.LoopType.none, "oncomplete", "disableCar", "oncompletetarget", gameObject));
+        iTween.MoveTo(car, iTween.Hash("z", 20, "time", 3, "easetype", iTween.EaseType.easeInOutQuart, "looptype", iTween.LoopType.none, "oncomplete", "disableCar", "oncompletetarget", gameObject, "oncompleteparams", car));
     }
 
     bool isNextEnable = true;
@@ -402,9 +399,9 @@ public class MainMenus : MonoBehaviour
         isNextEnable = true;
     }
 
-    public void disableCar ()
+    public void disableCar (GameObject car)
     {
-        previousCar.SetActive(false);
+        car.SetActive(false);
     }
 
     /// <summary>

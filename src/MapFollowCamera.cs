@@ -17,7 +17,7 @@ public class MapFollowCamera : MonoBehaviour
 		// Searches again every frame until an object tagged Player exists.
 		if (!playerObj) {
 
-			playerObj = GameObject.FindWithTag ("Player").transform;
+			playerObj = GameObject.FindWithTag ("Player")?.transform;
 		} else {
 
 			transform.position = new Vector3 (playerObj.position.x, 622, playerObj.position.z);

@@ -14,9 +14,14 @@ namespace UnityEngine.Advertisements {
 		public static bool IsReady () { return true; }
 		public static bool IsReady (string placementId) { return true; }
 
+		/// <summary>How the next ad shown ends: watched to the end, unless the host's "skip" set Skipped.</summary>
+		public static ShowResult nextResult = ShowResult.Finished;
+
 		public static void Show (string placementId, ShowOptions options) {
 			Debug.Log ("Ad shown: " + placementId);
-			options.resultCallback (ShowResult.Finished);
+			ShowResult result = nextResult;
+			nextResult = ShowResult.Finished;
+			options.resultCallback (result);
 		}
 	}
 }

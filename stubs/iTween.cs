@@ -10,6 +10,7 @@ public class iTween : MonoBehaviour {
 
 	string kind, onupdate, oncomplete;
 	GameObject onupdatetarget, oncompletetarget;
+	object oncompleteparams;
 	float time, elapsed;
 	EaseType easetype;
 	LoopType looptype;
@@ -45,6 +46,7 @@ public class iTween : MonoBehaviour {
 		t.onupdatetarget = (GameObject) args["onupdatetarget"] ?? target;
 		t.oncomplete = (string) args["oncomplete"];
 		t.oncompletetarget = (GameObject) args["oncompletetarget"] ?? target;
+		t.oncompleteparams = args["oncompleteparams"];
 	}
 
 	static float value (Hashtable args, string key, float otherwise) { return args.ContainsKey (key) ? Convert.ToSingle (args[key]) : otherwise; }
@@ -70,6 +72,6 @@ public class iTween : MonoBehaviour {
 			return;
 		}
 		Destroy (this);
-		if (oncomplete != null) oncompletetarget.SendMessage (oncomplete);
+		if (oncomplete != null) oncompletetarget.SendMessage (oncomplete, oncompleteparams);
 	}
 }

@@ -163,6 +163,8 @@ public class MenuTests : Game {
 	[Fact]
 	public void RewardVideosPayCash () {
 		Host.start ();
+		run ("skip", "MainMenus.showRewardVideo");
+		Assert.Equal ("300", text ("AvailableCash"));
 		run ("MainMenus.showRewardVideo");
 		Assert.Equal ("600", text ("AvailableCash"));
 		Assert.Equal ("You have been rewarded 300 cash.", text ("popupMessageText"));
