@@ -110,8 +110,7 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public GameObject createRandomAICars(Transform trans){
-		GameObject Temporary_AI = Instantiate(AICarsPrefabs[Random.Range(0,AICarsPrefabs.Length)],trans.position,trans.rotation) as GameObject;
-		return Temporary_AI; 
+		return Instantiate(AICarsPrefabs[Random.Range(0,AICarsPrefabs.Length)],trans.position,trans.rotation);
 
 	}
 	public void StartGamePlay(){
@@ -139,7 +138,7 @@ public class GamePlayManager : MonoBehaviour {
 				AIPlayers[i].GetComponent<RCCCarControllerV2>().KillOrStartEngine();
 
 			}else{
-				ControlPlayer = Instantiate(carsPrefabs[selectedCar],InitialPositions[selectedTrack].transform.GetChild(i).position,InitialPositions[selectedTrack].transform.GetChild(i).rotation) as GameObject;
+				ControlPlayer = Instantiate(carsPrefabs[selectedCar],InitialPositions[selectedTrack].transform.GetChild(i).position,InitialPositions[selectedTrack].transform.GetChild(i).rotation);
 				_CUD = ControlPlayer.GetComponent<CarUpgradeData>();
 				ControlPlayer.GetComponent<RCCCarControllerV2>().engineTorque = _CUD.AcclerationUpgrades[playerCarUpgrades[0]];
 				ControlPlayer.GetComponent<RCCCarControllerV2>().maxspeed= _CUD.TopSpeedUpgrades[playerCarUpgrades[1]];

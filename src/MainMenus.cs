@@ -219,16 +219,16 @@ public class MainMenus : MonoBehaviour
         //status values
         updateGameTime();
         racesStarted = PlayerPrefs.GetInt("racesStarted", 0);
-        playerStatus[1].text = (racesStarted).ToString();;
+        playerStatus[1].text = racesStarted.ToString();
         racesFinished = PlayerPrefs.GetInt("racesFinished", 0);
-        playerStatus[2].text = (racesFinished).ToString();;
+        playerStatus[2].text = racesFinished.ToString();
         racesWon = PlayerPrefs.GetInt("racesWon", 0);
-        playerStatus[3].text = (racesWon).ToString();;
+        playerStatus[3].text = racesWon.ToString();
         totalCashEarned = PlayerPrefs.GetInt("totalCashEarned", 0);
-        playerStatus[5].text = (totalCashEarned).ToString();;
-        playerStatus[4].text = (starsPlayerHas).ToString();;
+        playerStatus[5].text = totalCashEarned.ToString();
+        playerStatus[4].text = starsPlayerHas.ToString();
         upgradePurchased = PlayerPrefs.GetInt("upgradePurchased", 0);
-        playerStatus[6].text = (upgradePurchased).ToString(); ;
+        playerStatus[6].text = upgradePurchased.ToString();
     }
 
     /// <summary>
@@ -569,22 +569,22 @@ public class MainMenus : MonoBehaviour
     //__________________________ Settings _______________________________________
     public void VolumeSliderValue(Slider volSlider)
     {
-        PlayerPrefs.SetFloat("Volume", (float)volSlider.value);
+        PlayerPrefs.SetFloat("Volume", volSlider.value);
         print(volSlider.value);
     }
 
     public void SFXVolumeValue(Slider volSlider)
     {
-        PlayerPrefs.SetFloat("SFXVolume", (float)volSlider.value);
+        PlayerPrefs.SetFloat("SFXVolume", volSlider.value);
         // AudioListener.volume scales all audio output, not just sound effects.
-        AudioListener.volume = (float)volSlider.value;
+        AudioListener.volume = volSlider.value;
     }
 
 
     public void MusicVolumeValue(Slider sliderValue)
     {
-        PlayerPrefs.SetFloat("MusicVolume", (float)sliderValue.value);
-        MusicAudioSource.volume = (float)sliderValue.value;
+        PlayerPrefs.SetFloat("MusicVolume", sliderValue.value);
+        MusicAudioSource.volume = sliderValue.value;
     }
 
 
