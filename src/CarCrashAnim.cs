@@ -18,7 +18,7 @@ public class CarCrashAnim : MonoBehaviour
 
 	private RCCCarCamera carCamera;
 
-	AudioSource soundManager;
+	AudioSource crashSound;
 
 	GameObject particleObject;
 
@@ -41,7 +41,7 @@ public class CarCrashAnim : MonoBehaviour
 
 	public void GetGameObjects()
 	{
-		soundManager = GameObject.Find ("CrashSound").GetComponent<AudioSource> ();
+		crashSound = GameObject.Find ("CrashSound").GetComponent<AudioSource> ();
 		particleObject = GameObject.Find ("Explo");
 		particleObject.SetActive (false);
 	}
@@ -89,7 +89,7 @@ public class CarCrashAnim : MonoBehaviour
 				collision.gameObject.GetComponent<Rigidbody>().AddForce(Vector3.up * 20);
 				collision.gameObject.GetComponent<Rigidbody>().AddForce(force * 200);
 
-				soundManager.Play ();
+				crashSound.Play ();
 				particleObject.SetActive (true);
 				particleObject.GetComponent<ParticleSystem> ().playbackSpeed = 10.0f;
 				particleObject.GetComponent<ParticleSystem> ().Play ();

@@ -82,7 +82,7 @@ public class GamePlayManager : MonoBehaviour {
 			gameTimeText.text = minutes.ToString()+":"+seconds.ToString()+":"+(hundreds*100).ToString("00");
 		if(AIControlledPlayers[0].gotWayPoint){
 			float[] trackeddistanceTravelled = new float[5] ;
-			int[] RepArr = new int[5];
+			int[] rankedCarIndices = new int[5];
 				for(int i=0; i<trackeddistanceTravelled.Length ; i++){
 						if(i != 4){
 							trackeddistanceTravelled[i] = AIControlledPlayers[i].distanceTravelled;
@@ -91,9 +91,9 @@ public class GamePlayManager : MonoBehaviour {
 						}
 					}
 				for(int i=0; i<trackeddistanceTravelled.Length ; i++){
-					RepArr[i] = System.Array.IndexOf(trackeddistanceTravelled,Mathf.Max(trackeddistanceTravelled));
-					trackeddistanceTravelled[RepArr[i]] = -1;
-					assignPosition(RepArr[i],i);
+					rankedCarIndices[i] = System.Array.IndexOf(trackeddistanceTravelled,Mathf.Max(trackeddistanceTravelled));
+					trackeddistanceTravelled[rankedCarIndices[i]] = -1;
+					assignPosition(rankedCarIndices[i],i);
 				}
 			}
 		}	

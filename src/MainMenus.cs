@@ -238,9 +238,9 @@ public class MainMenus : MonoBehaviour
     public void updateGameTime()
     {
         totalTimePlayed = PlayerPrefs.GetFloat("totalTimePlayed", 0);
-        float secondsPassed = totalTimePlayed / 3600; //1 hour has 3600 seconds
-        float minsPassed = (totalTimePlayed / 60) - ((int)secondsPassed * 60);
-        playerStatus[0].text = ((int) secondsPassed).ToString() + "   Hours     " + ((int)minsPassed).ToString("0") + "   Mins";
+        float hoursPassed = totalTimePlayed / 3600; //1 hour has 3600 seconds
+        float minsPassed = (totalTimePlayed / 60) - ((int)hoursPassed * 60);
+        playerStatus[0].text = ((int) hoursPassed).ToString() + "   Hours     " + ((int)minsPassed).ToString("0") + "   Mins";
     }
 
     public void selectUpdateButton(int updateIndex)
@@ -256,27 +256,27 @@ public class MainMenus : MonoBehaviour
     public void buyCarUpdate(int updateLevel)
     {
         // Level 1 costs 2000, 2 costs 5000, 3 costs 10000; any other level falls back to 2000.
-        int carPrice = 2000;
+        int upgradePrice = 2000;
         if (updateLevel == 1)
         {
-            carPrice = 2000;
+            upgradePrice = 2000;
         }
         else if (updateLevel == 2)
         {
-            carPrice = 5000;
+            upgradePrice = 5000;
         }
         else if (updateLevel == 3)
         {
-            carPrice = 10000;
+            upgradePrice = 10000;
         }
 
         int cash = PlayerPrefs.GetInt("cash", 300);
 
         // Cash must be strictly greater than the price, so 2000 cash cannot buy a 2000 upgrade.
-        if (cash > carPrice)
+        if (cash > upgradePrice)
         {
             //save highest update level for player car
-            PlayerPrefs.SetInt("cash", cash - carPrice);
+            PlayerPrefs.SetInt("cash", cash - upgradePrice);
             // upgradeMode supplies the key suffix, so it must match a key updateCarData reads,
             // such as "AccUpgradeLevel".
             PlayerPrefs.SetInt("Car" + gurageSelectedCar + upgradeMode, updateLevel);
@@ -581,10 +581,10 @@ public class MainMenus : MonoBehaviour
     }
 
 
-    public void MusicVolumeValue(Slider sliderValue)
+    public void MusicVolumeValue(Slider volSlider)
     {
-        PlayerPrefs.SetFloat("MusicVolume", sliderValue.value);
-        MusicAudioSource.volume = sliderValue.value;
+        PlayerPrefs.SetFloat("MusicVolume", volSlider.value);
+        MusicAudioSource.volume = volSlider.value;
     }
 
 
