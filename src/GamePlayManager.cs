@@ -190,8 +190,8 @@ public class GamePlayManager : MonoBehaviour {
 	public void GameOver(){
 		if(isGamePlay){
 			PlayerControlsUI.SetActive(false);
-		int totalGamesPlayed = PlayerPrefs.GetInt("racesFinished",0);
-			PlayerPrefs.SetInt("racesFinished",totalGamesPlayed+1);
+		int totalRacesFinished = PlayerPrefs.GetInt("racesFinished",0);
+			PlayerPrefs.SetInt("racesFinished",totalRacesFinished+1);
 		isGamePlay = false;
 		gameOverScreen.SetActive(true);
 			playerIconImage.sprite = playerIconSprites[PlayerPrefs.GetInt("playerIconID",0)];
